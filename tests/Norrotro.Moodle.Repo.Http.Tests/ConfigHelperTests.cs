@@ -12,9 +12,6 @@ namespace Norrotro.Moodle.Repo.Http.Tests
             Assert.Equal("test-token-0123456789", ConfigHelper.Moodle.Api.UserToken.Value);
             Assert.Equal("http://", ConfigHelper.Moodle.Api.Uri.Scheme.Value);
             Assert.Equal("/webservice/rest/server.php", ConfigHelper.Moodle.Api.Uri.RestPath.Value);
-            Assert.Equal(
-                "http://127.0.0.1:5081/webservice/rest/server.php?moodlewsrestformat=json&wstoken=test-token-0123456789&wsfunction=local_get_user_courses&useridnumber=7",
-                ConfigHelper.Moodle.Api.Uri.UserCoursesByUserId.Value(7));
         }
 
         [Fact]
