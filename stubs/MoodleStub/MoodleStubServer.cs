@@ -65,11 +65,12 @@ namespace MoodleStub
             {
                 case "local_get_courses_by_idnumber":
                     var replies = new List<object>();
-                    for (var i = 0; query["options[idnums][" + i + "]"] != null; i++)
+                    string idNumber;
+                    for (var i = 0; (idNumber = query["options[idnums][" + i + "]"]) != null; i++)
                     {
-                        var course = FindCourse(query["options[idnums][" + i + "]"]);
+                        var course = FindCourse(idNumber);
                         if (course == null)
-                            return Error("errornocourseid", "No course with id number " + query["options[idnums][" + i + "]"]);
+                            return Error("errornocourseid", "No course with id number " + idNumber);
                         replies.Add(CourseReply(course, null));
                     }
                     return replies;
