@@ -79,7 +79,7 @@ namespace MoodleStub
                     var user = FindUser(query["useridnumber"]);
                     if (user == null)
                         return Error("errorinvaliduser", "No user with id number " + query["useridnumber"]);
-                    return user.courses.Select(idNumber => CourseReply(FindCourse(idNumber), user)).ToList();
+                    return user.courses.Select(courseIdNumber => CourseReply(FindCourse(courseIdNumber), user)).ToList();
 
                 case "local_assign_members_tosession":
                     return Assign(query["useridnumber"], query["courseidnumber"], query["groupid"]);
