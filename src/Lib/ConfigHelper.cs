@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Web;
 
 namespace Norrotro.Moodle.Repo.Http.Lib {
 
@@ -211,9 +212,8 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
       public static string Value(List<string> courseIdNumbers) {
        var sb = new StringBuilder();
        var ndx = 0;
-       // Ids are appended as given without URL encoding, so ids containing "&" or "=" would
-       // corrupt the query.
-       courseIdNumbers.ForEach(item => sb.Append(string.Format("&options[idnums][{0}]={1}", ndx++, item)));
+       // Ids are URL-encoded, so ids containing "&" or "=" keep the query intact.
+       courseIdNumbers.ForEach(item => sb.Append(string.Format("&options[idnums][{0}]={1}", ndx++, HttpUtility.UrlEncode(item))));
        return Moodle.Api.Uri.Scheme.Value + Moodle.Api.Uri.HostName.Value + Moodle.Api.Uri.RestPath.Value + GetSetting(Key, DefaultValue) + sb.ToString();
       }
 
@@ -248,8 +248,8 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
       private static readonly string DefaultValue = "?moodlewsrestformat=" + Moodle.Api.RestFormat.Value + "&wstoken=" + Moodle.Api.UserToken.Value + "&wsfunction=local_assign_members_tosession";
 
       public static string Value(int uaUserId, string courseIdNumber, int groupId) {
-       // The course id number is inserted without URL encoding.
-       return Moodle.Api.Uri.Scheme.Value + Moodle.Api.Uri.HostName.Value + Moodle.Api.Uri.RestPath.Value + GetSetting(Key, DefaultValue) + string.Format("&useridnumber={0}&courseidnumber={1}&groupid={2}",uaUserId,courseIdNumber,groupId);
+       // The course id number is URL-encoded.
+       return Moodle.Api.Uri.Scheme.Value + Moodle.Api.Uri.HostName.Value + Moodle.Api.Uri.RestPath.Value + GetSetting(Key, DefaultValue) + string.Format("&useridnumber={0}&courseidnumber={1}&groupid={2}",uaUserId,HttpUtility.UrlEncode(courseIdNumber),groupId);
       }
      }
 

@@ -19,7 +19,7 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
    // The token is masked so it never reaches the log in the address.
    LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(), MaskToken(apiUri)));
 
-   var httpResponse = DoHttpGet(apiUri);
+   using var httpResponse = DoHttpGet(apiUri);
 
    LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(), httpResponse.ToString()));
 
@@ -75,7 +75,7 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
    Object rawData = null;
    LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(), MaskToken(apiUri)));
 
-   var httpResponse = DoHttpGet(apiUri);
+   using var httpResponse = DoHttpGet(apiUri);
 
    LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(), httpResponse.ToString()));
 
@@ -121,7 +121,7 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
    LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(), MaskToken(apiUri), jsonPostBodyString));
    var content = new StringContent(jsonPostBodyString, Encoding.UTF8, ConfigHelper.Moodle.Api.ContentTypeValue.Value);
 
-   var httpResponse = DoHttpPost(apiUri, content);
+   using var httpResponse = DoHttpPost(apiUri, content);
 
    LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(),  httpResponse.ToString()));
 
@@ -130,26 +130,29 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
   }
 
   private HttpResponseMessage DoHttpGet(string uriPath) {
-   var httpClient = BuildHttpClient();
+   using var httpClient = BuildHttpClient();
    var response = httpClient.GetAsync(uriPath).Result;
 
    return response;
   }
 
   private HttpResponseMessage DoHttpPost(string uriPath, StringContent content) {
-   var httpClient = BuildHttpClient();
+   using var httpClient = BuildHttpClient();
    var response = httpClient.PostAsync(uriPath, content).Result;
 
    return response;
   }
 
+  // One handler for all clients, so connections are pooled and reused rather than opened per call.
+  private static readonly SocketsHttpHandler SharedHandler = new SocketsHttpHandler { PooledConnectionLifetime = TimeSpan.FromMinutes(2) };
+
   /// <summary>
-  /// A new client per call; the base address ends with the delimiter so relative paths resolve
-  /// against the host root.
+  /// A new client per call over the shared handler, which disposing the client leaves open; the
+  /// base address ends with the delimiter so relative paths resolve against the host root.
   /// </summary>
   private HttpClient BuildHttpClient() {
 
-   HttpClient httpClient = new HttpClient();
+   HttpClient httpClient = new HttpClient(SharedHandler, false);
    var baseApiUri = ConfigHelper.Moodle.Api.Uri.Scheme.Value + ConfigHelper.Moodle.Api.Uri.HostName.Value + ConfigHelper.Moodle.Api.Uri.DelimiterCharacter.Value;
    httpClient.BaseAddress = new Uri(baseApiUri);
    httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(ConfigHelper.Moodle.Api.ContentTypeValue.Value));

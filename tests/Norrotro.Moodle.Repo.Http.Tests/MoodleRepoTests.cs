@@ -2,6 +2,7 @@ using Norrotro.Moodle.Repo.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.NetworkInformation;
 using Xunit;
 
 namespace Norrotro.Moodle.Repo.Http.Tests
@@ -37,6 +38,19 @@ namespace Norrotro.Moodle.Repo.Http.Tests
 
             Assert.False(courses[1].HasSessions);
             Assert.Empty(courses[1].Sessions);
+        }
+
+        [Fact]
+        public void RepeatedCallsReuseOneConnection()
+        {
+            for (var call = 0; call < 5; call++)
+            {
+                repo.GetCourse(new[] { "MAT301" });
+            }
+
+            var open = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
+                .Count(connection => connection.RemoteEndPoint.Port == 5081 && connection.State == TcpState.Established);
+            Assert.True(open <= 1, open + " connections to the service are left open");
         }
 
         [Fact]
