@@ -122,8 +122,7 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
       private const string Key = "Moodle.Api.Uri.Delimiter.Character";
       private const string DefaultValue = "/";
       public static string Value {
-       // The literal matches DefaultValue, so the result is the same either way.
-       get { return GetSetting(Key, "/"); }
+       get { return GetSetting(Key, DefaultValue); }
        private set { }
       }
      }
