@@ -93,7 +93,7 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
 
     if(rawData.ToString().ToUpper().Contains(ConfigHelper.Moodle.Api.CallResultStatus.Success.Value.ToUpper())) {
      //{"status":"success"}
-     var successStatus = JsonConvert.DeserializeObject<MoodleRestCallErrorResponse>(rawData.ToString());
+     JsonConvert.DeserializeObject<MoodleRestCallErrorResponse>(rawData.ToString());
      LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(), rawData.ToString()));
     }
     else {
@@ -131,16 +131,12 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
 
   private HttpResponseMessage DoHttpGet(string uriPath) {
    using var httpClient = BuildHttpClient();
-   var response = httpClient.GetAsync(uriPath).Result;
-
-   return response;
+   return httpClient.GetAsync(uriPath).Result;
   }
 
   private HttpResponseMessage DoHttpPost(string uriPath, StringContent content) {
    using var httpClient = BuildHttpClient();
-   var response = httpClient.PostAsync(uriPath, content).Result;
-
-   return response;
+   return httpClient.PostAsync(uriPath, content).Result;
   }
 
   // One handler for all clients, so connections are pooled and reused rather than opened per call.
