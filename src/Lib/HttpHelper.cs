@@ -42,13 +42,13 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
     if(rawData.ToString().ToUpper().Contains(ConfigHelper.Moodle.Api.ErrorCode.InvalidUser.Value.ToUpper())
      || rawData.ToString().ToUpper().Contains(ConfigHelper.Moodle.Api.ErrorCode.InvalidCourseId.Value.ToUpper())) {
 
-     var invalidUserError = JsonConvert.DeserializeObject<MoodleRestCallErrorResponse>(rawData.ToString());
+     var error = JsonConvert.DeserializeObject<MoodleRestCallErrorResponse>(rawData.ToString());
      // Invalid user maps to KeyNotFoundException so callers can treat it like a 404; any other
      // matched code becomes ApplicationException with code and message.
-     if(invalidUserError.errorcode == ConfigHelper.Moodle.Api.ErrorCode.InvalidUser.Value) {
+     if(error.errorcode == ConfigHelper.Moodle.Api.ErrorCode.InvalidUser.Value) {
       throw new KeyNotFoundException();
      }
-     throw new ApplicationException(invalidUserError.errorcode + "::" + invalidUserError.message);
+     throw new ApplicationException(error.errorcode + "::" + error.message);
     }
 
     rawData = JsonConvert.DeserializeObject<T>(rawData.ToString());
