@@ -35,7 +35,7 @@ namespace Norrotro.Moodle.Repo.Http
             {
                 // Kind is Unspecified, so callers must not assume UTC or local time; 86400 becomes
                 // 2 January 1970 00:00.
-                System.DateTime dtDateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Unspecified);
+                DateTime dtDateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified);
                 dtDateTime = dtDateTime.AddSeconds((double)unixTimeStamp);
                 return dtDateTime;
             }

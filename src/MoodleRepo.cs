@@ -25,18 +25,18 @@ namespace Norrotro.Moodle.Repo.Http
             {
                 // A null array is rejected, but an empty one returns an empty list without calling
                 // the service.
-                throw new System.ArgumentNullException(string.Format(SR.ArgumentNullException_Key, "courseIdNumberList"));
+                throw new ArgumentNullException(string.Format(SR.ArgumentNullException_Key, "courseIdNumberList"));
             }
             else
             {
                 if (courseIdNumbers.Length > 0)
                 {
                     var http = new HttpHelper();
-                    var endpoint = ConfigHelper.Moodle.Api.Uri.CoursesByIdNumberList.Value(courseIdNumbers.ToList<string>());
+                    var endpoint = ConfigHelper.Moodle.Api.Uri.CoursesByIdNumberList.Value(courseIdNumbers.ToList());
                     MoodleGetCourse[] moodle_courses = http.DoGet<MoodleGetCourse[]>(endpoint);
                     // A null reply from the service would throw here rather than yield an empty
                     // list.
-                    moodle_courses.ToList<MoodleGetCourse>().ForEach(item =>
+                    moodle_courses.ToList().ForEach(item =>
                     {
                         result.Add(DataMapper.ToCourse(item));
                     });
@@ -63,7 +63,7 @@ namespace Norrotro.Moodle.Repo.Http
             {
                 MoodleCourse[] courses = http.DoGet<MoodleCourse[]>(endpoint);
                 IList<ICourse> result = new List<ICourse>();
-                courses.ToList<MoodleCourse>().ForEach(item => result.Add(DataMapper.ToCourse(item)));
+                courses.ToList().ForEach(item => result.Add(DataMapper.ToCourse(item)));
                 return result;
             }
             catch (KeyNotFoundException)
