@@ -93,7 +93,7 @@ namespace Norrotro.Moodle.Repo.Http.Lib {
 
     if(rawData.ToString().ToUpper().Contains(ConfigHelper.Moodle.Api.CallResultStatus.Success.Value.ToUpper())) {
      //{"status":"success"}
-     JsonConvert.DeserializeObject<MoodleRestCallErrorResponse>(rawData.ToString());
+     _ = JsonConvert.DeserializeObject<MoodleRestCallErrorResponse>(rawData.ToString());
      LogHelper.LogTraceMessage(Formatter.ToLogMessage(MethodInfo.GetCurrentMethod(), rawData.ToString()));
     }
     else {
